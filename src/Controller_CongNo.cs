@@ -38,8 +38,9 @@ namespace Library.Controller
         /// <summary>
         /// Row 0 holds the starting balance; later rows get ConLai = previous ConLai + TienHang -
         /// TienTra. Example: start 100, goods 50, paid 30 gives 120. A switch in the PhaiThu flag
-        /// skips that row; leaving flag 0 records the prior balance as the opening amount. conNo is
-        /// the last running balance minus that opening amount. An empty result throws at Rows[0].
+        /// skips that row, whose ConLai becomes the running balance; leaving flag 0 records the
+        /// prior balance as the opening amount. conNo is the last running balance minus that
+        /// opening amount. An empty result throws at Rows[0].
         /// </summary>
         public static DataTable GetCongNo_ChiTiet(string idKhachHang, int idKyLamViec, KieuCongNo kieuCongNo, out decimal conNo)
         {
@@ -48,11 +49,10 @@ namespace Library.Controller
             decimal conLai = Convert.ToDecimal(dt.Rows[0][fn_ConLai]);
             decimal tienHang = 0, tienTra = 0;
             decimal conLaiDauKy = 0;
-            decimal conLai1 = 0;
+            decimal conLai1 = conLai;
 
             for(int i = 1; i < dt.Rows.Count; i++)
             {
-                if (i != 1)
                 {
                     phaiThuCu = Convert.ToInt16(dt.Rows[i - 1]["PhaiThu"]);
                     phaiThu = Convert.ToInt16(dt.Rows[i]["PhaiThu"]);
@@ -62,6 +62,7 @@ namespace Library.Controller
                         {
                             conLaiDauKy = Convert.ToDecimal(dt.Rows[i - 1][fn_ConLai]);
                         }                        
+                        conLai1 = Convert.ToDecimal(dt.Rows[i][fn_ConLai]);
                         continue;
                     }
                     else conLai = Convert.ToDecimal(dt.Rows[i - 1][fn_ConLai]);

@@ -25,7 +25,8 @@ namespace Library.Controller
             return Get_Proceuere.st_UC_Get_SoDuDauKy_HangHoa_Frm(idKyLamViec, iD_Kho);
         }
         /// <summary>
-        /// The loop body is empty, so the table passed in is not used to change any data.
+        /// Writes each stock row's SoLuongTon and SoLuongTon_QuyDoi as that item's opening balance
+        /// in that warehouse for the next period, through the balance grid of that warehouse.
         /// </summary>
         public static void Update_SoDuDauKy_Tu_TonKho(DataTable dtTonKho, int idKyLamViecTiepTheo)
         {
@@ -34,6 +35,17 @@ namespace Library.Controller
             double soluong2 = 0;
             foreach (DataRow dr in dtTonKho.Rows)
             {
+                key = dr["ID_HangHoa"].ToString();
+                soluong = Convert.ToDouble(dr["SoLuongTon"]);
+                soluong2 = Convert.ToDouble(dr["SoLuongTon_QuyDoi"]);
+                DataTable dtSoDu = GetData_SoDuDauKy(idKyLamViecTiepTheo, dr["ID_Kho"].ToString());
+                foreach (DataRow drSoDu in dtSoDu.Rows)
+                {
+                    if (drSoDu["ID_HangHoa"].ToString() != key) continue;
+                    drSoDu["SoDuDauKy_TonKho"] = soluong;
+                    drSoDu["SoDuDauKy_QuyDoi"] = soluong2;
+                }
+                doSAVE(dtSoDu);
             }
 
 

@@ -82,18 +82,26 @@ namespace Library.Controller
         }
 
         /// <summary>
-        /// Reads each customer's closing balance from the general debt table; nothing is written
-        /// back.
+        /// Writes each customer's closing balance from the general debt table as the opening
+        /// balance of the next period: PhaiThu when positive, PhaiTra when negative.
         /// </summary>
         public static void Update_SoDuDauKy_Tu_CongNoChung(DataTable dtCongNoChung, int idKyLamViecTiepTheo)
         {
             string idKhachHang = string.Empty;
             double sodu = 0;
+            DataTable dtSoDu = GetData_SoDuDauKy(idKyLamViecTiepTheo);
             foreach (DataRow dr in dtCongNoChung.Rows)
             {
                 idKhachHang = dr["ID_KhachHang"].ToString();
                 sodu = Convert.ToDouble(dr["SoDuCuoiKy"]);                
+                foreach (DataRow drSoDu in dtSoDu.Rows)
+                {
+                    if (drSoDu["ID_KhachHang"].ToString() != idKhachHang) continue;
+                    drSoDu["SoDuDauKy_PhaiThu"] = Math.Max(sodu, 0);
+                    drSoDu["SoDuDauKy_PhaiTra"] = Math.Max(-sodu, 0);
+                }
             }
+            doSAVE(dtSoDu);
         }
 
         #endregion

@@ -49,18 +49,18 @@ namespace Library.Controller
                 return;
 
             double _Sotien = 0;
-            if (_ObjectPhieuNXH.KieuCongNo == (int)Controller_PhieuNhapXuatHang.KIEU_THEO_DOI_CONG_NO.BanHang_ThuNgay)
+            if (_ObjectPhieuNXH.KieuCongNo == (int)Controller_PhieuThuChi.KIEU_THEO_DOI_CONG_NO.BanHang_ThuNgay)
             {
                 _Sotien = _ObjectPhieuNXH.SoTienThanhToan;
             }
-            if (_ObjectPhieuNXH.KieuCongNo == (int)Controller_PhieuNhapXuatHang.KIEU_THEO_DOI_CONG_NO.BanHang_ThuSau)
+            if (_ObjectPhieuNXH.KieuCongNo == (int)Controller_PhieuThuChi.KIEU_THEO_DOI_CONG_NO.BanHang_ThuSau)
             {
                 _Sotien = _ObjectPhieuNXH.TongCong - _ObjectPhieuNXH.SoTienThanhToan;
             }
 
             string _GhiChu = string.Empty;
             Controller_PhieuThuChi _PhieuThuChi = new Controller_PhieuThuChi();
-            if (_ObjectPhieuNXH.PhuongThucNhapXuat == (int)Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT.PhieuBanHang)
+            if (_ObjectPhieuNXH.PhuongThucNhapXuat == (int)Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT.XuatHang)
             {
                 // The note takes its slip title from this.PhuongThucNhapXuat, while the branch is
                 // chosen by the slip's own PhuongThucNhapXuat, so the two should be set to agree.
@@ -68,7 +68,7 @@ namespace Library.Controller
                 _PhieuThuChi.SoPhieu = Controller_PhieuThuChi.GetSoPhieuNew(Controller_PhieuThuChi.PHUONG_THUC_THU_CHI.ThuCongNo ,this.KyLamViec);
                 _PhieuThuChi.PhuongThucThuChi = (int)Controller_PhieuThuChi.PHUONG_THUC_THU_CHI.ThuCongNo;
             }
-            else if (_ObjectPhieuNXH.PhuongThucNhapXuat == (int)Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT.PhieuTraHangMua)
+            else if (_ObjectPhieuNXH.PhuongThucNhapXuat == (int)Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT.NhapHangTraLai)
             {
                 // A purchase return only yields a payment voucher when the slip records a payment
                 // offsetting the debt; otherwise nothing is inserted.
@@ -79,13 +79,13 @@ namespace Library.Controller
                 _PhieuThuChi.SoPhieu = Controller_PhieuThuChi.GetSoPhieuNew(Controller_PhieuThuChi.PHUONG_THUC_THU_CHI.ChiCongNo, this.KyLamViec);
                 _PhieuThuChi.PhuongThucThuChi = (int)Controller_PhieuThuChi.PHUONG_THUC_THU_CHI.ChiCongNo;
             }
-            else if (_ObjectPhieuNXH.PhuongThucNhapXuat == (int)Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT.PhieuNhapHang)
+            else if (_ObjectPhieuNXH.PhuongThucNhapXuat == (int)Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT.NhapHang)
             {
                 _GhiChu = "Chi ngay sau khi nhập, từ " + Controller_PhieuNhapXuatHang.GetTitle_PHIEU(this.PhuongThucNhapXuat).ToLower() + ": " + _ObjectPhieuNXH.SoPhieu;
                 _PhieuThuChi.SoPhieu = Controller_PhieuThuChi.GetSoPhieuNew(Controller_PhieuThuChi.PHUONG_THUC_THU_CHI.ChiCongNo, this.KyLamViec);
                 _PhieuThuChi.PhuongThucThuChi = (int)Controller_PhieuThuChi.PHUONG_THUC_THU_CHI.ChiCongNo;
             }
-            else if (_ObjectPhieuNXH.PhuongThucNhapXuat == (int)Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT.PhieuTraHangBan)
+            else if (_ObjectPhieuNXH.PhuongThucNhapXuat == (int)Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT.XuatHangTraLai)
             {
                 // Same rule for a sales return: without an offsetting payment on the slip, no
                 // receipt voucher is created.
@@ -112,7 +112,7 @@ namespace Library.Controller
             _PhieuThuChi.UserName = this.UserName;
             _PhieuThuChi.ID_PhieuNhapXuatHang = _ObjectPhieuNXH.ID_PhieuNhapXuatHang;
             _PhieuThuChi.GhiChu = _GhiChu;
-            _PhieuThuChi.TinhTrangPhieu = (int)Controller_PhieuNhapXuatHang.STATE_TinhTrangPhieu.DaGhiSo;
+            _PhieuThuChi.TinhTrangPhieu = (int)Controller_TinhTrangPhieu.STATE_TinhTrangPhieu.DaGhiSo;
             _PhieuThuChi.Hidden = false;
             _PhieuThuChi.doInsert();
         }

@@ -1,0 +1,65 @@
+using System;
+using System.Data;
+using System.Reflection;
+using Library;
+using Library.Controller;
+
+namespace Example
+{
+    /// <summary>
+    /// Uses the library as its callers do: a catalogue is a grid (a DataTable read from the
+    /// database) that the user edits; the controller checks it (doCHECK), then saves its changes
+    /// (doSAVE). A second run finds the codes taken and says so.
+    /// </summary>
+    class Program
+    {
+        static DataRow DongMoi(DataTable dt, object giaTri)
+        {
+            DataRow dr = dt.NewRow();
+            foreach (DataColumn c in dt.Columns)
+                dr[c] = c.DataType == typeof(string) ? "" : c.DataType == typeof(DateTime) ? DBNull.Value : Activator.CreateInstance(c.DataType);
+            foreach (PropertyInfo p in giaTri.GetType().GetProperties())
+                dr[p.Name] = p.GetValue(giaTri);
+            dt.Rows.Add(dr);
+            return dr;
+        }
+
+        static void Luu(string bang, Action<DataTable> doCHECK, Func<DataTable, bool> doSAVE, object giaTri)
+        {
+            DataTable dt = DBcommon.GetDataTable_SQL("SELECT * FROM " + bang);
+            DongMoi(dt, giaTri);
+            try
+            {
+                doCHECK(dt);
+                Console.WriteLine(bang + ": " + (doSAVE(dt) ? "đã lưu" : "không có thay đổi"));
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(bang + ": " + ex.Message);
+            }
+        }
+
+        static void Main()
+        {
+            DateTime homNay = DateTime.Today;
+            DateTime dauThang = new DateTime(homNay.Year, homNay.Month, 1);
+
+            Luu("tbDVT", Controller_DVT.doCHECK, Controller_DVT.doSAVE, new { ID_DVT = "CAI", TenDVT = "Cái" });
+            Luu("tbNhomHang", Controller_NhomHang.doCHECK, Controller_NhomHang.doSAVE, new { ID_NhomHang = "VPP", TenNhomHang = "Văn phòng phẩm" });
+            Luu("tbHangHoa", Controller_HangHoa.doCHECK, Controller_HangHoa.doSAVE, new { ID_HangHoa = "BUT", TenHang = "Bút bi", ID_DVT = "CAI",
+                ID_DVT_QuyDoi = "CAI", QuyCach = "Hộp 20 cái", ID_NhomHang = "VPP", DonGiaBan = 5000.0, DonGiaMua = 4000.0, ThueVAT = 10 });
+            Luu("tbDanhMucKho", Controller_DanhMucKho.doCHECK, Controller_DanhMucKho.doSAVE, new { STT = 1, ID_Kho = "K1", TenKho = "Kho chính",
+                HoTenThuKho = "Nguyễn Thị Lan" });
+            Luu("tbKhachHang", Controller_KhachHang.doCHECK, Controller_KhachHang.doSAVE, new { ID_KhachHang = "KH1", TenKhachHang = "Cửa hàng Minh An",
+                DiaChi = "12 Hàng Bài, Hà Nội", DienThoai = "0912 345 678", GioiHanCongNo = 1000000.0 });
+            if (Controller_KyLamViec.Get_KyLamViec().ID_KyLamViec == 0)
+                Luu("tbKyLamViec", Controller_KyLamViec.doCHECK, Controller_KyLamViec.doSAVE, new { TenKyLamViec = "Tháng " + homNay.Month,
+                    NgayBatDau = dauThang, NgayKetThuc = dauThang.AddMonths(1).AddDays(-1), DangLamViec = true });
+
+            Library.Business.Cls_KyLamViec ky = Controller_KyLamViec.Get_KyLamViec();
+            Console.WriteLine("Kỳ làm việc: " + ky.TenKyLamViec + ", ký hiệu phiếu " + ky.KyHieuPhieu);
+            foreach (DataRow dr in DBcommon.GetDataTable_SQL("SELECT ID_HangHoa, TenHang, DonGiaBan FROM tbHangHoa ORDER BY ID_HangHoa").Rows)
+                Console.WriteLine("Hàng hóa: " + dr["ID_HangHoa"] + " - " + dr["TenHang"] + " - giá bán " + dr["DonGiaBan"]);
+        }
+    }
+}
