@@ -3,6 +3,7 @@ using System.Data;
 using System.Reflection;
 using Library;
 using Library.Controller;
+using PTNX = Library.Controller.Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT;
 
 namespace Example
 {
@@ -60,6 +61,30 @@ namespace Example
             Console.WriteLine("Kỳ làm việc: " + ky.TenKyLamViec + ", ký hiệu phiếu " + ky.KyHieuPhieu);
             foreach (DataRow dr in DBcommon.GetDataTable_SQL("SELECT ID_HangHoa, TenHang, DonGiaBan FROM tbHangHoa ORDER BY ID_HangHoa").Rows)
                 Console.WriteLine("Hàng hóa: " + dr["ID_HangHoa"] + " - " + dr["TenHang"] + " - giá bán " + dr["DonGiaBan"]);
+
+            // A sale to KH1: the slip grid, then the grid of its two lines; the slip is posted and
+            // its receipt voucher made.
+            string soPhieu = Controller_PhieuNhapXuatHang.GetSoPhieuNew(PTNX.XuatHang, ky.KyHieuPhieu, ky.NgayBatDau, ky.NgayKetThuc);
+            DataTable dtPhieu = DBcommon.GetDataTable_SQL("SELECT * FROM tbPhieuNhapXuatHang WHERE FALSE");
+            DongMoi(dtPhieu, new { SoPhieu = soPhieu, ID_KhachHang = "KH1", TenKhachHang = "Cửa hàng Minh An", UserName = "lan", NgayLapPhieu = DateTime.Now,
+                ThueVAT = 10.0, ThanhTien = 145000.0, TongCong = 159500.0, SoTienThanhToan = 100000.0,
+                KieuCongNo = (int)Controller_PhieuNhapXuatHang.KIEU_CONG_NO.CongNo, PhuongThucNhapXuat = (int)PTNX.XuatHang });
+            Controller_PhieuNhapXuatHang.doCHECK(dtPhieu);
+            Controller_PhieuNhapXuatHang.doSAVE(dtPhieu);
+            int idPhieu = Convert.ToInt32(DBcommon.GetDataTable_SQL("SELECT ID_PhieuNhapXuatHang FROM tbPhieuNhapXuatHang WHERE SoPhieu = @soPhieu",
+                new { soPhieu }).Rows[0][0]);
+            DataTable dtDong = Controller_PhieuNhapXuatHangChiTiet.Get_Data_Grd(-1);
+            DongMoi(dtDong, new { ID_PhieuNhapXuatHangChiTiet = DBNull.Value, ID_HangHoa = "BUT", ID_Kho = "K1", SoLuong = 20.0, ID_DVT = "CAI",
+                SoLuong_QuyDoi = 20.0, ID_DVT_QuyDoi = "CAI", DonGia = 5000.0, ThanhTien = 100000.0 });
+            DongMoi(dtDong, new { ID_PhieuNhapXuatHangChiTiet = DBNull.Value, ID_HangHoa = "BUT", ID_Kho = "K1", SoLuong = 10.0, ID_DVT = "CAI",
+                SoLuong_QuyDoi = 10.0, ID_DVT_QuyDoi = "CAI", DonGia = 4500.0, ThanhTien = 45000.0, GhiChu = "giá sỉ" });
+            Controller_PhieuNhapXuatHangChiTiet.doSAVE_PhieuNhapXuatHangChiTiet(dtDong, idPhieu);
+            Controller_PhieuNhapXuatHang.Update_TinhTrangPhieu(idPhieu, Controller_TinhTrangPhieu.STATE_TinhTrangPhieu.DaGhiSo);
+            new TaoPhieuThuChiTuDong { ID_PhieuNhapXuatHang = idPhieu, UserName = "lan", KyLamViec = ky, PhuongThucNhapXuat = PTNX.XuatHang }.Create();
+            DataRow drPhieuThu = DBcommon.GetDataTable_SQL("SELECT SoPhieu, SoTien FROM tbPhieuThuChi WHERE ID_PhieuNhapXuatHang = @idPhieu", new { idPhieu }).Rows[0];
+            Console.WriteLine(Controller_PhieuNhapXuatHang.GetTitle_PHIEU(PTNX.XuatHang) + " " + soPhieu + ": "
+                + Controller_PhieuNhapXuatHangChiTiet.Get_Data_Grd(idPhieu).Rows.Count + " dòng, "
+                + Controller_PhieuNhapXuatHang.Get_TinhTrangPhieu(idPhieu) + "; phiếu thu " + drPhieuThu["SoPhieu"] + ": " + drPhieuThu["SoTien"]);
         }
     }
 }

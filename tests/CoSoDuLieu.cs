@@ -53,5 +53,52 @@ namespace Library.Tests
             dt.Rows.Add(dr);
             return dr;
         }
+
+        protected static int MaMoiNhat(string bang, string khoa)
+        {
+            return Convert.ToInt32(DBcommon.ExecuteSQL("SELECT MAX(" + khoa + ") FROM " + bang, null));
+        }
+
+        protected static int TaoKy(DateTime ngayBatDau, DateTime ngayKetThuc, bool dangLamViec)
+        {
+            DataTable dt = Doc("SELECT * FROM tbKyLamViec");
+            Them(dt, new { TenKyLamViec = "Kỳ " + ngayBatDau.Month, NgayBatDau = ngayBatDau, NgayKetThuc = ngayKetThuc, DangLamViec = dangLamViec });
+            Assert.True(Controller_KyLamViec.doSAVE(dt));
+            return MaMoiNhat("tbKyLamViec", "ID_KyLamViec");
+        }
+
+        /// <summary>
+        /// Saves a slip of customer `kh` (a debt slip, posted unless told) through the slip grid,
+        /// then its lines (goods, warehouse, quantity; the converted quantity twice that) through
+        /// the line grid. Gives the slip's key.
+        /// </summary>
+        protected static int TaoPhieu(Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT ptnx, string soPhieu, DateTime ngay, double tongCong,
+            double thanhToan = 0, int tinhTrang = 1, string kh = "KH1", (string hang, string kho, double soLuong)[] dong = null)
+        {
+            DataTable dt = Doc("SELECT * FROM tbPhieuNhapXuatHang WHERE FALSE");
+            Them(dt, new { SoPhieu = soPhieu, ID_KhachHang = kh, TenKhachHang = "Cô Ba", DienThoai = "0912", NgayLapPhieu = ngay, TongCong = tongCong,
+                SoTienThanhToan = thanhToan, KieuCongNo = (int)Controller_PhieuNhapXuatHang.KIEU_CONG_NO.CongNo, PhuongThucNhapXuat = (int)ptnx,
+                TinhTrangPhieu = tinhTrang });
+            Assert.True(Controller_PhieuNhapXuatHang.doSAVE(dt));
+            int id = MaMoiNhat("tbPhieuNhapXuatHang", "ID_PhieuNhapXuatHang");
+            DataTable ct = Controller_PhieuNhapXuatHangChiTiet.Get_Data_Grd(-1);
+            foreach (var d in dong ?? new (string, string, double)[0])
+                Them(ct, new { ID_PhieuNhapXuatHangChiTiet = DBNull.Value, ID_HangHoa = d.hang, ID_Kho = d.kho, SoLuong = d.soLuong, SoLuong_QuyDoi = 2 * d.soLuong });
+            Controller_PhieuNhapXuatHangChiTiet.doSAVE_PhieuNhapXuatHangChiTiet(ct, id);
+            return id;
+        }
+
+        /// <summary>
+        /// Saves a voucher of customer `kh` through the voucher grid and posts it. Gives its key.
+        /// </summary>
+        protected static int TaoPhieuThuChi(Controller_PhieuThuChi.PHUONG_THUC_THU_CHI pttc, string soPhieu, DateTime ngay, double soTien, string kh = "KH1")
+        {
+            DataTable dt = Doc("SELECT * FROM tbPhieuThuChi WHERE FALSE");
+            Them(dt, new { SoPhieu = soPhieu, NgayLapPhieu = ngay, PhuongThucThuChi = (int)pttc, ID_KhachHang = kh, TenKhachHang = "Cô Ba", SoTien = soTien });
+            Assert.True(Controller_PhieuThuChi.doSAVE(dt));
+            int id = MaMoiNhat("tbPhieuThuChi", "ID_PhieuThuChi");
+            Controller_PhieuThuChi.Update_TinhTrangPhieu(id, Controller_TinhTrangPhieu.STATE_TinhTrangPhieu.DaGhiSo);
+            return id;
+        }
     }
 }
