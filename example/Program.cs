@@ -62,6 +62,15 @@ namespace Example
             foreach (DataRow dr in DBcommon.GetDataTable_SQL("SELECT ID_HangHoa, TenHang, DonGiaBan FROM tbHangHoa ORDER BY ID_HangHoa").Rows)
                 Console.WriteLine("Hàng hóa: " + dr["ID_HangHoa"] + " - " + dr["TenHang"] + " - giá bán " + dr["DonGiaBan"]);
 
+            // The opening stock of the period: 100 BUT in K1, entered once in its balance grid.
+            DataTable dtSoDu = Controller_HangHoa_SoDuDauKy.GetData_SoDuDauKy(ky.ID_KyLamViec, "K1");
+            foreach (DataRow dr in dtSoDu.Select("ID_HangHoa = 'BUT' AND SoDuDauKy_TonKho = 0"))
+            {
+                dr["SoDuDauKy_TonKho"] = 100.0;
+                dr["SoDuDauKy_QuyDoi"] = 100.0;
+            }
+            Controller_HangHoa_SoDuDauKy.doSAVE(dtSoDu);
+
             // A sale to KH1: the slip grid, then the grid of its two lines; the slip is posted and
             // its receipt voucher made.
             string soPhieu = Controller_PhieuNhapXuatHang.GetSoPhieuNew(PTNX.XuatHang, ky.KyHieuPhieu, ky.NgayBatDau, ky.NgayKetThuc);
@@ -85,6 +94,13 @@ namespace Example
             Console.WriteLine(Controller_PhieuNhapXuatHang.GetTitle_PHIEU(PTNX.XuatHang) + " " + soPhieu + ": "
                 + Controller_PhieuNhapXuatHangChiTiet.Get_Data_Grd(idPhieu).Rows.Count + " dòng, "
                 + Controller_PhieuNhapXuatHang.Get_TinhTrangPhieu(idPhieu) + "; phiếu thu " + drPhieuThu["SoPhieu"] + ": " + drPhieuThu["SoTien"]);
+
+            foreach (DataRow dr in Controller_TonKho.GetTonKhoChung(ky.ID_KyLamViec, DateTime.Today, "K1").Rows)
+                Console.WriteLine("Tồn kho K1: " + dr["TenHang"] + ": đầu kỳ " + dr["SoDuDauKy"] + ", nhập " + dr["SoLuongNhap"] + ", xuất "
+                    + dr["SoLuongXuat"] + ", tồn " + dr["SoLuongTon"]);
+            foreach (DataRow dr in Controller_CongNo.GetCongNoChung(ky.ID_KyLamViec, DateTime.Today).Rows)
+                Console.WriteLine("Công nợ: " + dr["TenKhachHang"] + ": đầu kỳ " + dr["SoDuDauKy"] + ", phát sinh " + dr["PhatSinhTang"] + ", trả hàng "
+                    + dr["TraHang"] + ", trả nợ " + dr["TraCongNo"] + ", cuối kỳ " + dr["SoDuCuoiKy"] + ", vượt hạn mức " + dr["TienVuotHanMuc"]);
         }
     }
 }
