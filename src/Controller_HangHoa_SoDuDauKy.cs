@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using Library;
 using Library.Business;
@@ -26,27 +27,31 @@ namespace Library.Controller
         }
         /// <summary>
         /// Writes each stock row's SoLuongTon and SoLuongTon_QuyDoi as that item's opening balance
-        /// in that warehouse for the next period, through the balance grid of that warehouse.
+        /// in that warehouse for the next period, through the balance grid of each warehouse.
         /// </summary>
         public static void Update_SoDuDauKy_Tu_TonKho(DataTable dtTonKho, int idKyLamViecTiepTheo)
         {
             string key = string.Empty;
             double soluong = 0;
             double soluong2 = 0;
+            Dictionary<string, DataTable> dtSoDuTheoKho = new Dictionary<string, DataTable>();
             foreach (DataRow dr in dtTonKho.Rows)
             {
                 key = dr["ID_HangHoa"].ToString();
                 soluong = Convert.ToDouble(dr["SoLuongTon"]);
                 soluong2 = Convert.ToDouble(dr["SoLuongTon_QuyDoi"]);
-                DataTable dtSoDu = GetData_SoDuDauKy(idKyLamViecTiepTheo, dr["ID_Kho"].ToString());
+                string iD_Kho = dr["ID_Kho"].ToString();
+                if (!dtSoDuTheoKho.TryGetValue(iD_Kho, out DataTable dtSoDu))
+                    dtSoDuTheoKho[iD_Kho] = dtSoDu = GetData_SoDuDauKy(idKyLamViecTiepTheo, iD_Kho);
                 foreach (DataRow drSoDu in dtSoDu.Rows)
                 {
                     if (drSoDu["ID_HangHoa"].ToString() != key) continue;
                     drSoDu["SoDuDauKy_TonKho"] = soluong;
                     drSoDu["SoDuDauKy_QuyDoi"] = soluong2;
                 }
-                doSAVE(dtSoDu);
             }
+            foreach (DataTable dtSoDu in dtSoDuTheoKho.Values)
+                doSAVE(dtSoDu);
 
 
         }
