@@ -33,7 +33,7 @@ namespace Library.Controller
                     {
                         case DataRowState.Modified:
                             setChiPhi(ref _obj, dr);
-                            _obj.ID_ChiPhi_find = dr[str_Key_Description].ToString();
+                            _obj.ID_ChiPhi_find = dr[str_Key_Description, DataRowVersion.Original].ToString();
                             _obj.doUpdate();
                             break;
                         case DataRowState.Added:
@@ -67,9 +67,9 @@ namespace Library.Controller
 
             foreach (DataRow dr in drs)
             {
-                // The first deleted row stops the whole scan, so added rows after it go unchecked.
+                // Deleted rows are skipped; added rows after them are still checked.
                 if (dr.RowState == DataRowState.Deleted)
-                    break;
+                    continue;
 
                 string _value = dr[str_Key_Description].ToString();
                 if (dr.RowState == DataRowState.Added)

@@ -43,7 +43,7 @@ namespace Library.Controller
                         case DataRowState.Modified:
                             #region update information
                             setDVT(ref DVT, dr);
-                            DVT.ID_DVT_find = dr[str_Key_Description].ToString();
+                            DVT.ID_DVT_find = dr[str_Key_Description, DataRowVersion.Original].ToString();
                             DVT.doUpdate_ALL();
                             #endregion
                             break;
@@ -71,8 +71,8 @@ namespace Library.Controller
         }
 
         /// <summary>
-        /// The duplicate message uses the column name ID_DVT as its label. The first deleted row
-        /// stops the scan.
+        /// The duplicate message uses the column name ID_DVT as its label. Deleted rows are
+        /// skipped.
         /// </summary>
         public static void doCHECK(DataTable dtData)
         {
@@ -90,7 +90,7 @@ namespace Library.Controller
                            throw new Exception(Controller_Common.ThongBaoNhapBiTrung(str_Key_Description, str_Key));                        
                     }
                 }
-                else break;
+                else continue;
                 #endregion
             }
         }

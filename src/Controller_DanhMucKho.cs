@@ -22,7 +22,7 @@ namespace Library.Controller
 
         /// <summary>
         /// Saves each changed warehouse row in turn; returns false when nothing changed. Updates go
-        /// through doUpdate_ALL with the current ID_Kho as the lookup key.
+        /// through doUpdate_ALL with the stored ID_Kho as the lookup key.
         /// </summary>
         public static bool doSAVE(DataTable dtData)
         {
@@ -37,9 +37,8 @@ namespace Library.Controller
                     {
                         case DataRowState.Modified:
                             setDanhMucKho(ref _DanhMucKho, dr);
-                            // The lookup key is the current ID_Kho, so if the user edited the code
-                            // itself, the update looks for the new code, not the stored one.
-                            _DanhMucKho.ID_Kho_find = dr["ID_Kho"].ToString();
+                            // The lookup key is the stored ID_Kho, so an edited code still finds its row.
+                            _DanhMucKho.ID_Kho_find = dr["ID_Kho", DataRowVersion.Original].ToString();
                             _DanhMucKho.doUpdate_ALL();
                             break;
                         case DataRowState.Added:
@@ -71,10 +70,9 @@ namespace Library.Controller
 
             foreach (DataRow dr in drs)
             {
-                // The first deleted row ends the scan; rows after it are not checked for
-                // duplicates.
+                // Deleted rows are skipped; rows after them are still checked for duplicates.
                 if (dr.RowState == DataRowState.Deleted)
-                    break;
+                    continue;
 
                 string _value = dr["ID_Kho"].ToString();
                 if (dr.RowState == DataRowState.Added)

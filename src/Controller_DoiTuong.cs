@@ -49,7 +49,7 @@ namespace Library.Controller
 
 							setDoiTuong(ref DoiTuong, dr);
 
-							DoiTuong.ID_DoiTuong_find = dr[str_Key_Description].ToString();
+							DoiTuong.ID_DoiTuong_find = dr[str_Key_Description, DataRowVersion.Original].ToString();
 							DoiTuong.doUpdate();
 
 							break;

@@ -71,9 +71,9 @@ namespace Library.Controller
                     {
                         case DataRowState.Modified:
                             setHangHoa(ref HangHoa, dr);
-                            // The find key is the current ID, so an edited goods code locates no
-                            // row unless the code itself was left unchanged.
-                            HangHoa.ID_HangHoa_find = dr["ID_HangHoa"].ToString();
+                            // The find key is the stored ID, so an edited goods code still locates
+                            // its row.
+                            HangHoa.ID_HangHoa_find = dr["ID_HangHoa", DataRowVersion.Original].ToString();
                             HangHoa.doUpdate();
                             break;
                         case DataRowState.Added:
@@ -107,9 +107,8 @@ namespace Library.Controller
 
             foreach (DataRow dr in drc)
             {
-                // The loop ends at the first deleted row, so added rows that follow it skip the
-                // duplicate check.
-                if (dr.RowState == DataRowState.Deleted) break;
+                // Deleted rows are skipped; added rows that follow them are still checked.
+                if (dr.RowState == DataRowState.Deleted) continue;
                 string key = dr["ID_HangHoa"].ToString();
                 if (dr.RowState == DataRowState.Added)
                 {

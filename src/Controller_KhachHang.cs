@@ -50,9 +50,9 @@ namespace Library.Controller
                         case DataRowState.Modified:
                             #region update information
                             setKhachHang(ref KhachHang, dr);
-                            // Update uses the current code as the lookup key, so changing the code
-                            // of an existing row looks up the new code.
-                            KhachHang.ID_KhachHang_find = dr["ID_KhachHang"].ToString();
+                            // Update uses the stored code as the lookup key, so changing the code
+                            // of an existing row still finds it.
+                            KhachHang.ID_KhachHang_find = dr["ID_KhachHang", DataRowVersion.Original].ToString();
                             KhachHang.doUpdate();
                             #endregion
                             break;
@@ -81,8 +81,8 @@ namespace Library.Controller
         }
 
         /// <summary>
-        /// Only added rows are checked against existing codes; the first deleted row in the changes
-        /// ends the scan.
+        /// Only added rows are checked against existing codes; deleted rows in the changes are
+        /// skipped.
         /// </summary>
         public static void doCHECK(DataTable dtData)
         {
@@ -100,7 +100,7 @@ namespace Library.Controller
                             throw new Exception(Controller_Common.ThongBaoNhapBiTrung(str_Key_Description, str_Key));
                     }                    
                 }
-                else break;
+                else continue;
                 #endregion
             }
         }

@@ -19,8 +19,8 @@ namespace Library.Controller
             KhachHang_SoDuDauKy.ID_KhachHang_SoDuDauKy = Convert.ToInt32(dr[str_Key_Description]);
             KhachHang_SoDuDauKy.ID_KhachHang = dr["ID_KhachHang"].ToString();
             KhachHang_SoDuDauKy.ID_KyLamViec = Convert.ToInt32(dr["ID_KyLamViec"]);            
-            if (dr["SoDuDauKy_PhaiThu"] == null) KhachHang_SoDuDauKy.SoDuDauKy_PhaiThu = 0; else KhachHang_SoDuDauKy.SoDuDauKy_PhaiThu = Convert.ToDouble(dr["SoDuDauKy_PhaiThu"]);
-            if (dr["SoDuDauKy_PhaiTra"] == null) KhachHang_SoDuDauKy.SoDuDauKy_PhaiTra = 0; else KhachHang_SoDuDauKy.SoDuDauKy_PhaiTra = Convert.ToDouble(dr["SoDuDauKy_PhaiTra"]);
+            if (dr["SoDuDauKy_PhaiThu"] == DBNull.Value) KhachHang_SoDuDauKy.SoDuDauKy_PhaiThu = 0; else KhachHang_SoDuDauKy.SoDuDauKy_PhaiThu = Convert.ToDouble(dr["SoDuDauKy_PhaiThu"]);
+            if (dr["SoDuDauKy_PhaiTra"] == DBNull.Value) KhachHang_SoDuDauKy.SoDuDauKy_PhaiTra = 0; else KhachHang_SoDuDauKy.SoDuDauKy_PhaiTra = Convert.ToDouble(dr["SoDuDauKy_PhaiTra"]);
             KhachHang_SoDuDauKy.Hidden = false;                        
         }        
 

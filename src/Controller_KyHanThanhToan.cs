@@ -53,7 +53,7 @@ namespace Library.Controller
 
 							setKyHanThanhToan(ref KyHanThanhToan, dr);
 
-							KyHanThanhToan.ID_KyHanThanhToan_find = dr[str_Key_Description].ToString();
+							KyHanThanhToan.ID_KyHanThanhToan_find = dr[str_Key_Description, DataRowVersion.Original].ToString();
 							KyHanThanhToan.doUpdate();
 
 							break;

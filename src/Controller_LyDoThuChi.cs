@@ -32,8 +32,8 @@ namespace Library.Controller
             }
             catch (Exception)
             {
+                throw;
             }
-            return dtTmp;
         }
         /// <summary>
         /// Lý do phiếu chi
@@ -52,8 +52,8 @@ namespace Library.Controller
             }
             catch (Exception)
             {
+                throw;
             }
-            return dtTmp;
         }
 
         /// <summary>

@@ -48,9 +48,9 @@ namespace Library.Controller
                         case DataRowState.Modified:
                             #region update information
                             setNhomHang(ref NhomHang, dr);
-                            // The find key is taken from the current value, so an edited code is
-                            // looked up by its new value.
-                            NhomHang.ID_NhomHang_find = dr["ID_NhomHang"].ToString();
+                            // The find key is taken from the Original value, so an edited code is
+                            // looked up by its stored value.
+                            NhomHang.ID_NhomHang_find = dr["ID_NhomHang", DataRowVersion.Original].ToString();
                             NhomHang.doUpdate_ALL();
                             #endregion
                             break;
@@ -81,8 +81,7 @@ namespace Library.Controller
         }
 
         /// <summary>
-        /// Throws on the first added row whose code already exists. The loop stops at the first
-        /// deleted row, so added rows after it are not checked.
+        /// Throws on the first added row whose code already exists. Deleted rows are skipped.
         /// </summary>
         public static void doCHECK(DataTable dtData)
         {
@@ -100,7 +99,7 @@ namespace Library.Controller
                             throw new Exception(Controller_Common.ThongBaoNhapBiTrung(str_Key_Description, str_Key));
                     }
                 } 
-                else break;
+                else continue;
                 #endregion
             }            
         } 

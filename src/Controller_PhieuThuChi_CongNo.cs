@@ -47,6 +47,7 @@ namespace Library.Controller
                             break;
                         case DataRowState.Added:
                             setPhieuThuChi_CongNo(ref PhieuThuChi_CongNo, dr);
+                            PhieuThuChi_CongNo.ID_PhieuThuChi = Convert.ToInt32(dr["ID_PhieuThuChi"]);
                             PhieuThuChi_CongNo.doInsert();
                             break;
                         case DataRowState.Deleted:

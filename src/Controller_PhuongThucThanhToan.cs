@@ -41,9 +41,9 @@ namespace Library.Controller
                     {
                         case DataRowState.Modified:
                             setPhuongThucThanhToan(ref PhuongThucThanhToan, dr);
-                            // The row is looked up by its current code, so a changed code will not
-                            // find the stored row.
-                            PhuongThucThanhToan.ID_PhuongThucThanhToan_find = dr["ID_PhuongThucThanhToan"].ToString();
+                            // The row is looked up by its stored code, so a changed code still
+                            // finds the stored row.
+                            PhuongThucThanhToan.ID_PhuongThucThanhToan_find = dr["ID_PhuongThucThanhToan", DataRowVersion.Original].ToString();
                             PhuongThucThanhToan.doUpdate();
                             break;
                         case DataRowState.Added:
@@ -77,8 +77,8 @@ namespace Library.Controller
 
             foreach (DataRow dr in drc)
             {
-                // Added rows after the first deleted row skip the duplicate check.
-                if (dr.RowState == DataRowState.Deleted) break;
+                // Deleted rows are skipped; added rows after them are still checked.
+                if (dr.RowState == DataRowState.Deleted) continue;
                 string key = dr["ID_PhuongThucThanhToan"].ToString();
                 if (dr.RowState == DataRowState.Added)
                 {

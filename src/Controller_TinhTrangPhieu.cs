@@ -55,8 +55,8 @@ namespace Library.Controller
                         case DataRowState.Modified:
                             #region update information
                             setTinhTrangPhieu(ref TinhTrangPhieu, dr);
-                            // Update looks the row up by its current status code.
-                            TinhTrangPhieu.TinhTrangPhieu_find = Convert.ToInt32(dr["TinhTrangPhieu"]);
+                            // Update looks the row up by its stored status code.
+                            TinhTrangPhieu.TinhTrangPhieu_find = Convert.ToInt32(dr["TinhTrangPhieu", DataRowVersion.Original]);
                             TinhTrangPhieu.doUpdate();
                             #endregion
                             break;

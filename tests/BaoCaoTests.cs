@@ -104,6 +104,7 @@ namespace Library.Tests
             DataTable dt = Controller_KhachHang_SoDuDauKy.GetData_SoDuDauKy(ky5);
             Assert.Equal("KH1|KH2 Cô Ba|Chú Tư 0|0", Cot(dt, "ID_KhachHang") + " " + Cot(dt, "TenKhachHang") + " " + Cot(dt, "SoDuDauKy_PhaiThu"));
             dt.Rows[0]["SoDuDauKy_PhaiThu"] = 100.0;
+            dt.Rows[0]["SoDuDauKy_PhaiTra"] = DBNull.Value;
             Controller_KhachHang_SoDuDauKy.doCHECK(dt);
             Assert.True(Controller_KhachHang_SoDuDauKy.doSAVE(dt));
             dt = Controller_KhachHang_SoDuDauKy.GetData_SoDuDauKy(ky5);

@@ -165,7 +165,7 @@ namespace Library.Tests
         public void PhieuThuChi_CongNo_SavesTheDebtLinesOfAVoucher()
         {
             DataTable dt = Doc("SELECT * FROM tbPhieuThuChi_CongNo");
-            Them(dt, new { ID_PhieuNhapXuatHang = 5, TienPhaiThu = 100.0, TienThanhToan = 10.0 });
+            Them(dt, new { ID_PhieuThuChi = 3, ID_PhieuNhapXuatHang = 5, TienPhaiThu = 100.0, TienThanhToan = 10.0 });
             Assert.True(Controller_PhieuThuChi_CongNo.doSAVE(dt));
             Assert.True(Controller_PhieuThuChi_CongNo.doSAVE_PhieuThuChi_CongNo(null, 7, true));
 
@@ -183,7 +183,7 @@ namespace Library.Tests
             dt.Rows[1]["TienThanhToan"] = 50.0;
             Assert.True(Controller_PhieuThuChi_CongNo.doSAVE_PhieuThuChi_CongNo(dt, 7, false));
             dt = Doc("SELECT * FROM tbPhieuThuChi_CongNo ORDER BY ID_PhieuThuChi_CongNo");
-            Assert.Equal("5|2 0|7 10|50", Cot(dt, "ID_PhieuNhapXuatHang") + " " + Cot(dt, "ID_PhieuThuChi") + " " + Cot(dt, "TienThanhToan"));
+            Assert.Equal("5|2 3|7 10|50", Cot(dt, "ID_PhieuNhapXuatHang") + " " + Cot(dt, "ID_PhieuThuChi") + " " + Cot(dt, "TienThanhToan"));
         }
     }
 }

@@ -191,13 +191,39 @@ namespace Library.Tests
             };
             foreach (var l in luat)
             {
-                DBcommon.ExecuteSQL("INSERT INTO " + l.bang + " (" + l.khoa + ") VALUES (@ma)", new { ma = "A" });
-                DataTable dt = Doc("SELECT * FROM " + l.bang);
+                DBcommon.ExecuteSQL("INSERT INTO " + l.bang + " (" + l.khoa + ") VALUES (@ma), (@xoa)", new { ma = "A", xoa = "C" });
+                DataTable dt = Doc("SELECT * FROM " + l.bang + " ORDER BY 1");
+                dt.Rows[1].Delete();
                 Them(dt, new { })[l.khoa] = "B";
                 Them(dt, new { })[l.khoa] = "A";
                 Exception ex = Assert.Throws<Exception>(() => l.doCHECK(dt));
                 Assert.Equal(Controller_Common.ThongBaoNhapBiTrung(l.tenKhoa, "A"), ex.Message);
-                Assert.Equal("A", Cot(Doc("SELECT * FROM " + l.bang), l.khoa));
+                Assert.Equal("A|C", Cot(Doc("SELECT * FROM " + l.bang + " ORDER BY 1"), l.khoa));
+            }
+        }
+
+        [Fact]
+        public void EditedCodeMovesTheStoredRow()
+        {
+            var luat = new (string bang, object cu, object moi, Func<DataTable, bool> doSAVE)[]
+            {
+                ("tbDVT", "A", "B", Controller_DVT.doSAVE), ("tbChiPhi", "A", "B", Controller_ChiPhi.doSAVE),
+                ("tbDanhMucKho", "A", "B", Controller_DanhMucKho.doSAVE), ("tbDoiTuong", "A", "B", Controller_DoiTuong.doSAVE),
+                ("tbHangHoa", "A", "B", Controller_HangHoa.doSAVE), ("tbKhachHang", "A", "B", Controller_KhachHang.doSAVE),
+                ("tbKyHanThanhToan", "A", "B", Controller_KyHanThanhToan.doSAVE), ("tbNhomHang", "A", "B", Controller_NhomHang.doSAVE),
+                ("tbPhuongThucThanhToan", "A", "B", Controller_PhuongThucThanhToan.doSAVE), ("tbTinhTrangPhieu", 5, 6, Controller_TinhTrangPhieu.doSAVE),
+            };
+            foreach (var l in luat)
+            {
+                DataTable dt = Doc("SELECT * FROM " + l.bang);
+                string khoa = dt.Columns[l.bang == "tbDanhMucKho" ? 1 : 0].ColumnName;
+                Them(dt, new { })[khoa] = l.cu;
+                Assert.True(l.doSAVE(dt));
+                dt = Doc("SELECT * FROM " + l.bang + " ORDER BY 1");
+                dt.Rows[dt.Rows.Count - 1][khoa] = l.moi;
+                Assert.True(l.doSAVE(dt));
+                Assert.EndsWith(l.moi.ToString(), Cot(Doc("SELECT * FROM " + l.bang + " ORDER BY 1"), khoa));
+                Assert.Equal(dt.Rows.Count, Doc("SELECT * FROM " + l.bang).Rows.Count);
             }
         }
 

@@ -17,7 +17,7 @@ namespace Library.Business
 
         public void doUpdate()
         {
-            DBcommon.ExecuteSQL("UPDATE tbChiPhi SET TenChiPhi = @TenChiPhi, LoaiTangGiamChiPhi = @LoaiTangGiamChiPhi WHERE ID_ChiPhi = @ID_ChiPhi_find", this);
+            DBcommon.ExecuteSQL("UPDATE tbChiPhi SET ID_ChiPhi = @ID_ChiPhi, TenChiPhi = @TenChiPhi, LoaiTangGiamChiPhi = @LoaiTangGiamChiPhi WHERE ID_ChiPhi = @ID_ChiPhi_find", this);
         }
 
         public void doDelete()

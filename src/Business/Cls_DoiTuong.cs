@@ -17,7 +17,7 @@ namespace Library.Business
 
         public void doUpdate()
         {
-            DBcommon.ExecuteSQL("UPDATE tbDoiTuong SET TenDoiTuong = @TenDoiTuong, GhiChu = @GhiChu WHERE ID_DoiTuong = @ID_DoiTuong_find", this);
+            DBcommon.ExecuteSQL("UPDATE tbDoiTuong SET ID_DoiTuong = @ID_DoiTuong, TenDoiTuong = @TenDoiTuong, GhiChu = @GhiChu WHERE ID_DoiTuong = @ID_DoiTuong_find", this);
         }
 
         public void doDelete()

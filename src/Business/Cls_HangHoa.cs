@@ -28,7 +28,7 @@ namespace Library.Business
 
         public void doUpdate()
         {
-            DBcommon.ExecuteSQL("UPDATE tbHangHoa SET TenHang = @TenHang, ID_DVT = @ID_DVT, ID_DVT_QuyDoi = @ID_DVT_QuyDoi, QuyCach = @QuyCach, ID_NhomHang = @ID_NhomHang, DonGiaBan = @DonGiaBan, DonGiaMua = @DonGiaMua,"
+            DBcommon.ExecuteSQL("UPDATE tbHangHoa SET ID_HangHoa = @ID_HangHoa, TenHang = @TenHang, ID_DVT = @ID_DVT, ID_DVT_QuyDoi = @ID_DVT_QuyDoi, QuyCach = @QuyCach, ID_NhomHang = @ID_NhomHang, DonGiaBan = @DonGiaBan, DonGiaMua = @DonGiaMua,"
                 + " SoLuongTonMax = @SoLuongTonMax, SoLuongTonMin = @SoLuongTonMin, ThueVAT = @ThueVAT, DienGiai = @DienGiai, LaDichVu = @LaDichVu WHERE ID_HangHoa = @ID_HangHoa_find", this);
         }
 

@@ -23,7 +23,7 @@ namespace Library.Business
 
         public void doUpdate()
         {
-            DBcommon.ExecuteSQL("UPDATE tbKhachHang SET ID_DoiTuong = @ID_DoiTuong, TenKhachHang = @TenKhachHang, DiaChi = @DiaChi, Fax = @Fax, Email = @Email, DienThoai = @DienThoai,"
+            DBcommon.ExecuteSQL("UPDATE tbKhachHang SET ID_KhachHang = @ID_KhachHang, ID_DoiTuong = @ID_DoiTuong, TenKhachHang = @TenKhachHang, DiaChi = @DiaChi, Fax = @Fax, Email = @Email, DienThoai = @DienThoai,"
                 + " GioiHanCongNo = @GioiHanCongNo WHERE ID_KhachHang = @ID_KhachHang_find", this);
         }
 

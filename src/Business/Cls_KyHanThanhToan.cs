@@ -17,7 +17,7 @@ namespace Library.Business
 
         public void doUpdate()
         {
-            DBcommon.ExecuteSQL("UPDATE tbKyHanThanhToan SET MoTaKyHanThanhToan = @MoTaKyHanThanhToan, SoNgayKyHanThanhToan = @SoNgayKyHanThanhToan WHERE ID_KyHanThanhToan = @ID_KyHanThanhToan_find", this);
+            DBcommon.ExecuteSQL("UPDATE tbKyHanThanhToan SET ID_KyHanThanhToan = @ID_KyHanThanhToan, MoTaKyHanThanhToan = @MoTaKyHanThanhToan, SoNgayKyHanThanhToan = @SoNgayKyHanThanhToan WHERE ID_KyHanThanhToan = @ID_KyHanThanhToan_find", this);
         }
 
         public void doDelete()

@@ -16,7 +16,7 @@ namespace Library.Business
 
         public void doUpdate()
         {
-            DBcommon.ExecuteSQL("UPDATE tbPhuongThucThanhToan SET TenPhuongThucThanhToan = @TenPhuongThucThanhToan WHERE ID_PhuongThucThanhToan = @ID_PhuongThucThanhToan_find", this);
+            DBcommon.ExecuteSQL("UPDATE tbPhuongThucThanhToan SET ID_PhuongThucThanhToan = @ID_PhuongThucThanhToan, TenPhuongThucThanhToan = @TenPhuongThucThanhToan WHERE ID_PhuongThucThanhToan = @ID_PhuongThucThanhToan_find", this);
         }
 
         public void doDelete()

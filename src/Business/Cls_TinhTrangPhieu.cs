@@ -17,7 +17,7 @@ namespace Library.Business
 
         public void doUpdate()
         {
-            DBcommon.ExecuteSQL("UPDATE tbTinhTrangPhieu SET MoTaTinhTrangPhieu = @MoTaTinhTrangPhieu, Hidden = @Hidden WHERE TinhTrangPhieu = @TinhTrangPhieu_find", this);
+            DBcommon.ExecuteSQL("UPDATE tbTinhTrangPhieu SET TinhTrangPhieu = @TinhTrangPhieu, MoTaTinhTrangPhieu = @MoTaTinhTrangPhieu, Hidden = @Hidden WHERE TinhTrangPhieu = @TinhTrangPhieu_find", this);
         }
 
         public void doDelete()
