@@ -205,24 +205,25 @@ namespace Library.Tests
         [Fact]
         public void EditedCodeMovesTheStoredRow()
         {
-            var luat = new (string bang, object cu, object moi, Func<DataTable, bool> doSAVE)[]
+            var luat = new (string bang, string khoa, object cu, object moi, Func<DataTable, bool> doSAVE)[]
             {
-                ("tbDVT", "A", "B", Controller_DVT.doSAVE), ("tbChiPhi", "A", "B", Controller_ChiPhi.doSAVE),
-                ("tbDanhMucKho", "A", "B", Controller_DanhMucKho.doSAVE), ("tbDoiTuong", "A", "B", Controller_DoiTuong.doSAVE),
-                ("tbHangHoa", "A", "B", Controller_HangHoa.doSAVE), ("tbKhachHang", "A", "B", Controller_KhachHang.doSAVE),
-                ("tbKyHanThanhToan", "A", "B", Controller_KyHanThanhToan.doSAVE), ("tbNhomHang", "A", "B", Controller_NhomHang.doSAVE),
-                ("tbPhuongThucThanhToan", "A", "B", Controller_PhuongThucThanhToan.doSAVE), ("tbTinhTrangPhieu", 5, 6, Controller_TinhTrangPhieu.doSAVE),
+                ("tbDVT", "ID_DVT", "A", "B", Controller_DVT.doSAVE), ("tbChiPhi", "ID_ChiPhi", "A", "B", Controller_ChiPhi.doSAVE),
+                ("tbDanhMucKho", "ID_Kho", "A", "B", Controller_DanhMucKho.doSAVE), ("tbDoiTuong", "ID_DoiTuong", "A", "B", Controller_DoiTuong.doSAVE),
+                ("tbHangHoa", "ID_HangHoa", "A", "B", Controller_HangHoa.doSAVE), ("tbKhachHang", "ID_KhachHang", "A", "B", Controller_KhachHang.doSAVE),
+                ("tbKyHanThanhToan", "ID_KyHanThanhToan", "A", "B", Controller_KyHanThanhToan.doSAVE),
+                ("tbNhomHang", "ID_NhomHang", "A", "B", Controller_NhomHang.doSAVE),
+                ("tbPhuongThucThanhToan", "ID_PhuongThucThanhToan", "A", "B", Controller_PhuongThucThanhToan.doSAVE),
+                ("tbTinhTrangPhieu", "TinhTrangPhieu", 5, 6, Controller_TinhTrangPhieu.doSAVE),
             };
             foreach (var l in luat)
             {
                 DataTable dt = Doc("SELECT * FROM " + l.bang);
-                string khoa = dt.Columns[l.bang == "tbDanhMucKho" ? 1 : 0].ColumnName;
-                Them(dt, new { })[khoa] = l.cu;
+                Them(dt, new { })[l.khoa] = l.cu;
                 Assert.True(l.doSAVE(dt));
                 dt = Doc("SELECT * FROM " + l.bang + " ORDER BY 1");
-                dt.Rows[dt.Rows.Count - 1][khoa] = l.moi;
+                dt.Rows[dt.Rows.Count - 1][l.khoa] = l.moi;
                 Assert.True(l.doSAVE(dt));
-                Assert.EndsWith(l.moi.ToString(), Cot(Doc("SELECT * FROM " + l.bang + " ORDER BY 1"), khoa));
+                Assert.EndsWith(l.moi.ToString(), Cot(Doc("SELECT * FROM " + l.bang + " ORDER BY 1"), l.khoa));
                 Assert.Equal(dt.Rows.Count, Doc("SELECT * FROM " + l.bang).Rows.Count);
             }
         }
