@@ -82,14 +82,12 @@ namespace Library.Controller
         /// </summary>
         public static DataTable GetCongNoChung(int idKyLamViec, DateTime ngay)
         {
-            DataTable dt = Get_Function.CongNoKhachHang(idKyLamViec, ngay);            
-            return dt;
+            return Get_Function.CongNoKhachHang(idKyLamViec, ngay);
         }
 
         public static DataTable GetCongNoChung_Ngay(int idKyLamViec, DateTime tuNgay, DateTime denNgay)
         {
-            DataTable dt = Get_Function.CongNoKhachHang_Ngay(idKyLamViec, tuNgay, denNgay);
-            return dt;
+            return Get_Function.CongNoKhachHang_Ngay(idKyLamViec, tuNgay, denNgay);
         }
     }
 }

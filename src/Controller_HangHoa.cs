@@ -50,7 +50,7 @@ namespace Library.Controller
             HangHoa.DonGiaMua = Convert.ToDouble(dr["DonGiaMua"]);
             HangHoa.SoLuongTonMax = Convert.ToDouble(dr["SoLuongTonMax"]);
             HangHoa.SoLuongTonMin = Convert.ToDouble(dr["SoLuongTonMin"]);
-            HangHoa.ThueVAT = (int)Convert.ToInt16(dr["ThueVAT"]);
+            HangHoa.ThueVAT = Convert.ToInt16(dr["ThueVAT"]);
             HangHoa.DienGiai = dr["DienGiai"].ToString();
             HangHoa.LaDichVu = Convert.ToBoolean(dr["LaDichVu"]);
         }

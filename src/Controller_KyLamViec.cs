@@ -115,8 +115,7 @@ namespace Library.Controller
         /// </summary>
         public static void KetChuyenKyLamViec()
         {
-            int IDcurency = Get_KyLamViec().ID_KyLamViec;
-            Library.Business.Get_Proceuere.st_UC_KetChuyen(IDcurency);
+            Library.Business.Get_Proceuere.st_UC_KetChuyen(Get_KyLamViec().ID_KyLamViec);
         }
     }
 

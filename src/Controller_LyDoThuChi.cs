@@ -21,19 +21,10 @@ namespace Library.Controller
         /// <returns></returns>
         public static DataTable GetPhieuThu()
         {
-            DataTable dtTmp = null;
-            try
-            {
-                // The flag is compared as the text 'TRUE', so the column must store or convert to
-                // that exact literal.
-                string sql = "SELECT ID_LyDoThuChi,MoTaPhieuThuChi FROM tbLyDoThuChi WHERE PhieuThu='TRUE'";
-                dtTmp = DBcommon.GetDataTable_SQL(sql);
-                return dtTmp;
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            // The flag is compared as the text 'TRUE', so the column must store or convert to
+            // that exact literal.
+            string sql = "SELECT ID_LyDoThuChi,MoTaPhieuThuChi FROM tbLyDoThuChi WHERE PhieuThu='TRUE'";
+            return DBcommon.GetDataTable_SQL(sql);
         }
         /// <summary>
         /// Lý do phiếu chi
@@ -41,19 +32,10 @@ namespace Library.Controller
         /// <returns></returns>
         public static DataTable GetPhieuChi()
         {
-            DataTable dtTmp = null;
-            try
-            {
-                // Payment reasons are the rows whose PhieuThu compares equal to 'FALSE'; a row
-                // with a null flag matches neither list.
-                string sql = "SELECT ID_LyDoThuChi,MoTaPhieuThuChi FROM tbLyDoThuChi WHERE PhieuThu='FALSE'";
-                dtTmp = DBcommon.GetDataTable_SQL(sql);
-                return dtTmp;
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            // Payment reasons are the rows whose PhieuThu compares equal to 'FALSE'; a row
+            // with a null flag matches neither list.
+            string sql = "SELECT ID_LyDoThuChi,MoTaPhieuThuChi FROM tbLyDoThuChi WHERE PhieuThu='FALSE'";
+            return DBcommon.GetDataTable_SQL(sql);
         }
 
         /// <summary>

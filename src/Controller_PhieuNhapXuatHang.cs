@@ -199,14 +199,12 @@ namespace Library.Controller
 		{
 			// The stored integer is cast without a range check, so an unknown value becomes an
 			// undefined enum member rather than an error.
-			int _TinhTrang = Cls_PhieuNhapXuatHang.Get_int_TinhTrangPhieu(idPNX);
-			return (Controller_TinhTrangPhieu.STATE_TinhTrangPhieu)_TinhTrang;
+			return (Controller_TinhTrangPhieu.STATE_TinhTrangPhieu)Cls_PhieuNhapXuatHang.Get_int_TinhTrangPhieu(idPNX);
 		}
 
 		public static KIEU_CONG_NO Get_KieuCongNo(int idPNX)
 		{
-			int kieuCongNo = Cls_PhieuNhapXuatHang.Get_int_KieuCongNo(idPNX);
-			return (KIEU_CONG_NO)kieuCongNo;
+			return (KIEU_CONG_NO)Cls_PhieuNhapXuatHang.Get_int_KieuCongNo(idPNX);
 		}
 
 		/// <summary>

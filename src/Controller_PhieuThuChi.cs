@@ -12,7 +12,7 @@ namespace Library.Controller
     {
         int _ID_PhieuNhapXuatHang;
         string _UserName;
-        Business.Cls_KyLamViec _KyLamViec;
+        Cls_KyLamViec _KyLamViec;
         Controller_PhieuNhapXuatHang.PHUONG_THUC_NHAP_XUAT _PhuongThucNhapXuat;
         
         public int ID_PhieuNhapXuatHang
@@ -99,9 +99,7 @@ namespace Library.Controller
 
             // The voucher is stamped one second after its source slip, so in date order it always
             // sorts right after the slip it settles.
-            DateTime _NgayLapPhieu = _ObjectPhieuNXH.NgayLapPhieu.AddSeconds(1);
-
-            _PhieuThuChi.NgayLapPhieu = _NgayLapPhieu;
+            _PhieuThuChi.NgayLapPhieu = _ObjectPhieuNXH.NgayLapPhieu.AddSeconds(1);
             _PhieuThuChi.ID_KhachHang = _ObjectPhieuNXH.ID_KhachHang;
             _PhieuThuChi.TenKhachHang = _ObjectPhieuNXH.TenKhachHang;
             _PhieuThuChi.SoDienThoai = _ObjectPhieuNXH.DienThoai;
@@ -220,8 +218,7 @@ namespace Library.Controller
         }
         public static Controller_TinhTrangPhieu.STATE_TinhTrangPhieu Get_TinhTrangPhieu(int idPTC)
         {
-            int _Value = Cls_PhieuThuChi.Get_int_TinhTrangPhieu(idPTC);
-            return (Controller_TinhTrangPhieu.STATE_TinhTrangPhieu)_Value;
+            return (Controller_TinhTrangPhieu.STATE_TinhTrangPhieu)Cls_PhieuThuChi.Get_int_TinhTrangPhieu(idPTC);
         }
 
         /// <summary>
@@ -257,10 +254,10 @@ namespace Library.Controller
             // frmThu and frmChi were remapped above to ThuCongNo and ChiCongNo, so the list views
             // share the debt vouchers' numbering. The sequence is the highest number in the
             // period's date range plus one.
-            int _tiep = Get_Function.Get_SoPhieuMax_ThuChi((int)Convert.ToInt16(pttc), kyLamViec.NgayBatDau, kyLamViec.NgayKetThuc) + 1;
+            int _tiep = Get_Function.Get_SoPhieuMax_ThuChi((int)pttc, kyLamViec.NgayBatDau, kyLamViec.NgayKetThuc) + 1;
             // Example: ThuCongNo, period symbol "T1", current max 41 gives "TCN-T1-042". The
             // counter pads to three digits but keeps growing past 999.
-            return _SoPhieu + "-" + kyLamViec.KyHieuPhieu + "-" + _tiep.ToString("000"); ;
+            return _SoPhieu + "-" + kyLamViec.KyHieuPhieu + "-" + _tiep.ToString("000");
         }
 
         public static string GetTitle_PHIEU(Controller_PhieuThuChi.PHUONG_THUC_THU_CHI ptnx)

@@ -12,8 +12,7 @@ namespace Library.Controller
     {
         public static DataTable GetTonKhoChung(int idKyLamViec, DateTime ngayKetThuc, string iD_Kho)
         {
-            DataTable dt = Get_Function.TonKhoChung(idKyLamViec, ngayKetThuc, iD_Kho);            
-            return dt;
+            return Get_Function.TonKhoChung(idKyLamViec, ngayKetThuc, iD_Kho);
         }
 
         /// <summary>
@@ -21,8 +20,7 @@ namespace Library.Controller
         /// </summary>
         public static DataTable GetTonKhoChung_Ngay(int idKyLamViec, DateTime tuNgay, DateTime denNgay, string iD_Kho)
         {
-            DataTable dt = Get_Function.TonKhoChung_Ngay(idKyLamViec, tuNgay, denNgay, iD_Kho);
-            return dt;
+            return Get_Function.TonKhoChung_Ngay(idKyLamViec, tuNgay, denNgay, iD_Kho);
         }
     }
 }
