@@ -49,7 +49,7 @@ namespace Library.Controller
             decimal conLai = Convert.ToDecimal(dt.Rows[0][fn_ConLai]);
             decimal tienHang = 0, tienTra = 0;
             decimal conLaiDauKy = 0;
-            decimal conLai1 = conLai;
+            decimal conLaiCuoi = conLai;
 
             for(int i = 1; i < dt.Rows.Count; i++)
             {
@@ -62,7 +62,7 @@ namespace Library.Controller
                         {
                             conLaiDauKy = Convert.ToDecimal(dt.Rows[i - 1][fn_ConLai]);
                         }                        
-                        conLai1 = Convert.ToDecimal(dt.Rows[i][fn_ConLai]);
+                        conLaiCuoi = Convert.ToDecimal(dt.Rows[i][fn_ConLai]);
                         continue;
                     }
                     else conLai = Convert.ToDecimal(dt.Rows[i - 1][fn_ConLai]);
@@ -71,9 +71,9 @@ namespace Library.Controller
                 tienTra = Convert.ToDecimal(dt.Rows[i][fn_TienTra]);
                 conLai = conLai + tienHang - tienTra;                
                 dt.Rows[i][fn_ConLai] = conLai;
-                conLai1 = conLai;
+                conLaiCuoi = conLai;
             }
-            conNo = conLai1 - conLaiDauKy;
+            conNo = conLaiCuoi - conLaiDauKy;
             return dt;
         }        
 

@@ -31,23 +31,23 @@ namespace Library.Controller
         /// </summary>
         public static void Update_SoDuDauKy_Tu_TonKho(DataTable dtTonKho, int idKyLamViecTiepTheo)
         {
-            string key = string.Empty;
+            string idHangHoa = string.Empty;
             double soluong = 0;
-            double soluong2 = 0;
+            double soluongQuyDoi = 0;
             Dictionary<string, DataTable> dtSoDuTheoKho = new Dictionary<string, DataTable>();
             foreach (DataRow dr in dtTonKho.Rows)
             {
-                key = dr["ID_HangHoa"].ToString();
+                idHangHoa = dr["ID_HangHoa"].ToString();
                 soluong = Convert.ToDouble(dr["SoLuongTon"]);
-                soluong2 = Convert.ToDouble(dr["SoLuongTon_QuyDoi"]);
+                soluongQuyDoi = Convert.ToDouble(dr["SoLuongTon_QuyDoi"]);
                 string iD_Kho = dr["ID_Kho"].ToString();
                 if (!dtSoDuTheoKho.TryGetValue(iD_Kho, out DataTable dtSoDu))
                     dtSoDuTheoKho[iD_Kho] = dtSoDu = GetData_SoDuDauKy(idKyLamViecTiepTheo, iD_Kho);
                 foreach (DataRow drSoDu in dtSoDu.Rows)
                 {
-                    if (drSoDu["ID_HangHoa"].ToString() != key) continue;
+                    if (drSoDu["ID_HangHoa"].ToString() != idHangHoa) continue;
                     drSoDu["SoDuDauKy_TonKho"] = soluong;
-                    drSoDu["SoDuDauKy_QuyDoi"] = soluong2;
+                    drSoDu["SoDuDauKy_QuyDoi"] = soluongQuyDoi;
                 }
             }
             foreach (DataTable dtSoDu in dtSoDuTheoKho.Values)

@@ -235,11 +235,11 @@ namespace Library.Controller
 
 			// The counter is one more than the largest number already issued for this kind in the
 			// date range, so two callers reading at the same moment can get the same number.
-			int sPMaxCurrentMonth = Get_Function.Get_SoPhieuMax_NhapXuat((int)ptnx, tuNgay, denNgay) + 1;
+			int soPhieuTiep = Get_Function.Get_SoPhieuMax_NhapXuat((int)ptnx, tuNgay, denNgay) + 1;
 
 			// Format "000" pads to at least three digits; from 1000 upward the counter simply
 			// grows longer.
-			return str + "-" + kyTuTenKy + "-" + sPMaxCurrentMonth.ToString("000");
+			return str + "-" + kyTuTenKy + "-" + soPhieuTiep.ToString("000");
 		}
 
 		/// <summary>
