@@ -53,20 +53,18 @@ namespace Library.Controller
 
             for(int i = 1; i < dt.Rows.Count; i++)
             {
+                phaiThuCu = Convert.ToInt16(dt.Rows[i - 1]["PhaiThu"]);
+                phaiThu = Convert.ToInt16(dt.Rows[i]["PhaiThu"]);
+                if (phaiThuCu != phaiThu)
                 {
-                    phaiThuCu = Convert.ToInt16(dt.Rows[i - 1]["PhaiThu"]);
-                    phaiThu = Convert.ToInt16(dt.Rows[i]["PhaiThu"]);
-                    if (phaiThuCu != phaiThu)
+                    if (phaiThuCu == 0)
                     {
-                        if (phaiThuCu == 0)
-                        {
-                            conLaiDauKy = Convert.ToDecimal(dt.Rows[i - 1][fn_ConLai]);
-                        }                        
-                        conLaiCuoi = Convert.ToDecimal(dt.Rows[i][fn_ConLai]);
-                        continue;
-                    }
-                    else conLai = Convert.ToDecimal(dt.Rows[i - 1][fn_ConLai]);
-                }                               
+                        conLaiDauKy = Convert.ToDecimal(dt.Rows[i - 1][fn_ConLai]);
+                    }                        
+                    conLaiCuoi = Convert.ToDecimal(dt.Rows[i][fn_ConLai]);
+                    continue;
+                }
+                else conLai = Convert.ToDecimal(dt.Rows[i - 1][fn_ConLai]);
                 tienHang = Convert.ToDecimal(dt.Rows[i][fn_TienHang]);
                 tienTra = Convert.ToDecimal(dt.Rows[i][fn_TienTra]);
                 conLai = conLai + tienHang - tienTra;                
