@@ -82,7 +82,8 @@ namespace Library.Tests
             DataTable dt = Doc("SELECT * FROM tbPhieuThuChi");
             dt.Rows[0]["SoTien"] = 75.0;
             Assert.True(Controller_PhieuThuChi.doSAVE(dt));
-            Assert.Equal("TK-T05-001 75", Cot(Doc("SELECT * FROM tbPhieuThuChi"), "SoPhieu") + " " + Cot(Doc("SELECT * FROM tbPhieuThuChi"), "SoTien"));
+            dt = Doc("SELECT * FROM tbPhieuThuChi");
+            Assert.Equal("TK-T05-001 75", Cot(dt, "SoPhieu") + " " + Cot(dt, "SoTien"));
             Assert.Equal("Thu khác", Controller_PhieuThuChi.GetTitle_PHIEU(PTTC.ThuKhac));
 
             Assert.Equal(TinhTrang.DaGhiSo, Controller_PhieuThuChi.Get_TinhTrangPhieu(id));
